@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+[ExecuteInEditMode()]
+public class CameraEditorClass : CameraClass{
+	public CameraEditorClass(){
+	}
+	public virtual void Main (){
+		
+	}
+}
