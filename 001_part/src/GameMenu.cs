@@ -526,9 +526,6 @@ public class GameMenu : Base3dMenu
             if (name == "BUTTON_FACEBOOK" || name == "BUTTON_TWITTER")
             yield break;
         
-        // This check returns early for both sharing buttons whatever the score.
-        if (name == "BUTTON_FACEBOOK" || name == "BUTTON_TWITTER")
-            yield break;
         if (name == "BUTTON_BOOM" && !Tutorial.CanExplode())
             yield break;
         if (name == "BUTTON_VIEW" && !Tutorial.CanShowHeightPlane())
@@ -551,7 +548,7 @@ public class GameMenu : Base3dMenu
     
     static public void DoubleClick()
     {
-        _gameMenu.ClickButton("BUTTON_ON");
+        _gameMenu.StartCoroutine(_gameMenu.ClickButton("BUTTON_ON"));
     }
     
     protected override System.Collections.IEnumerator ClickButton(string name)

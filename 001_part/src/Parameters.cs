@@ -19,6 +19,9 @@ public class AnimObjectParameter{
 		id	=	UnityBuiltins.parseInt(values[7]);
 		fx_id=UnityBuiltins.parseInt(values[8]);
 	}
+	public override string ToString(){
+		return position.x+" "+position.y+" "+position.z+" "+dimentions.x+" "+dimentions.y+" "+dimentions.z+" "+angle+" "+id+" "+fx_id;
+	}
 }
 [System.Serializable]
 public class BeamParameter{
@@ -45,6 +48,11 @@ public class BeamParameter{
 			bombPosition=UnityBuiltins.parseFloat(values[10]);
 			bombRotation=UnityBuiltins.parseInt(values[11]);
 		}
+	}
+	public override string ToString(){
+		string line	=	length+" "+width+" "+type+" "+position.x+" "+position.y+" "+position.z+" "+rotation.x+" "+rotation.y+" "+rotation.z+" "+isStrut;
+		// The bomb fields are written only for a beam that has them.
+		return (bombPosition!=0 || bombRotation!=0)?(line+" "+bombPosition+" "+bombRotation):line;
 	}
 }
 [System.Serializable]
@@ -86,6 +94,9 @@ public class CameraStartPosition{
 		distance	=	UnityBuiltins.parseFloat(values[2]);
 		height	=	UnityBuiltins.parseFloat(values[3]);
 	}
+	public override string ToString(){
+		return x+" "+y+" "+distance+" "+height;
+	}
 }
 [System.Serializable]
 public class DecorParameter{
@@ -107,6 +118,9 @@ public class DecorParameter{
 		// -1 means the decor belongs to no zone.
 		zone_id	=	((values.Length<=10)?(-1):(UnityBuiltins.parseInt(values[10])));
 	}
+	public override string ToString(){
+		return position.x+" "+position.y+" "+position.z+" "+dimentions.x+" "+dimentions.y+" "+dimentions.z+" "+angle.y+" "+id+" "+angle.x+" "+angle.z+" "+zone_id;
+	}
 }
 [System.Serializable]
 public class HintCloudParameter{
@@ -114,6 +128,9 @@ public class HintCloudParameter{
 	public HintCloudParameter(string data){
 		string[] values	=	data.Split(new char[]{" "[0]});
 		position	=	new Vector3(UnityBuiltins.parseFloat(values[0]),UnityBuiltins.parseFloat(values[1]),UnityBuiltins.parseFloat(values[2]));
+	}
+	public override string ToString(){
+		return position.x+" "+position.y+" "+position.z;
 	}
 }
 [System.Serializable]
@@ -134,6 +151,9 @@ public class LevelParameter{
 			bombs[i]	=	bCount;
 		}
 	}
+	public override string ToString(){
+		return heightGreen+" "+heightGold+" "+bombs[0]+" "+bombs[1]+" "+bombs[2]+" "+bombs[3];
+	}
 }
 [System.Serializable]
 public class PileParameter{
@@ -147,6 +167,9 @@ public class PileParameter{
 		// Needs 7 fields: position xyz, rotation xyz and width.
 		width	=	UnityBuiltins.parseFloat(values[6]);
 	}
+	public override string ToString(){
+		return position.x+" "+position.y+" "+position.z+" "+rotation.x+" "+rotation.y+" "+rotation.z+" "+width;
+	}
 }
 [System.Serializable]
 public class TriangleParameter{
@@ -159,5 +182,8 @@ public class TriangleParameter{
 		width	=	UnityBuiltins.parseFloat(values[0]);
 		position	=	new Vector3(UnityBuiltins.parseFloat(values[1]),UnityBuiltins.parseFloat(values[2]),UnityBuiltins.parseFloat(values[3]));
 		rotation	=	new Vector3(UnityBuiltins.parseFloat(values[4]),UnityBuiltins.parseFloat(values[5]),UnityBuiltins.parseFloat(values[6]));
+	}
+	public override string ToString(){
+		return width+" "+position.x+" "+position.y+" "+position.z+" "+rotation.x+" "+rotation.y+" "+rotation.z;
 	}
 }

@@ -1,11 +1,22 @@
 using UnityEngine;
 
 
+/// <summary>
+/// Each value is the index of its product in _items. CareTaker, Marshal, ALL and
+/// DEMOLITION3D_NO_ADS are the names that callers use for the same products.
+/// </summary>
 public enum DM3D_ITEM
 {
+	AEROBOMB_1,
+	AEROBOMB_3,
+	AEROBOMB_10,
 	UNLOCK,
 	REMOVEADS,	
-	ENERGY
+	ENERGY,
+	CareTaker = AEROBOMB_3,
+	Marshal = AEROBOMB_10,
+	ALL = UNLOCK,
+	DEMOLITION3D_NO_ADS = REMOVEADS
 };
 
 public class DM3D_Purchase : AM_Purchase

@@ -1,0 +1,4 @@
+public enum BUTTON_LAYER
+{
+    BOMB = 9
+}

@@ -1,0 +1,6 @@
+public enum LOCALIZATION
+{
+    DEFAULT,
+    ENGLISH,
+    RUSSIAN
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// The menu's sound effects, played while sound is on.
+/// </summary>
+[System.Serializable]
+public class Sound : MonoBehaviour
+{
+    public AudioSource boxOpen;
+    public AudioSource boxClose;
+    public AudioSource menuOpen;
+    public AudioSource menuClose;
+    public AudioSource delay;
+    public AudioSource bombSet;
+    public AudioSource error;
+
+    static Sound _this;
+
+    public virtual void Awake()
+    {
+        _this = this;
+    }
+
+    static void Play(AudioSource source)
+    {
+        if (_this != null && SoundMusic.IsOnSound())
+            source.Play();
+    }
+
+    public static void BombBox(bool open)
+    {
+        if (_this != null) Play(open ? _this.boxOpen : _this.boxClose);
+    }
+
+    public static void Menu(bool show)
+    {
+        if (_this != null) Play(show ? _this.menuOpen : _this.menuClose);
+    }
+
+    public static void DelayBomb()
+    {
+        if (_this != null) Play(_this.delay);
+    }
+
+    public static void SetBomb(bool done)
+    {
+        if (_this != null) Play(done ? _this.bombSet : _this.error);
+    }
+}
