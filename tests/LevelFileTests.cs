@@ -45,4 +45,58 @@ public class LevelFileTests
         Assert.Equal(0, again.Decor[1].zone_id);
         Assert.Equal(3, again.Anim[0].fx_id);
     }
+
+    [Fact]
+    public void ParseRulesOfTheFormat()
+    {
+        var level = new Level("stray line\nparameters\n1 2 3\ncamera\n1 2 3 4 // start\njoints\n1 -0.5 0 0 0 0 0.3 // joint\n");
+        Assert.Equal(new[] { 3, 0, 0, 0 }, level.Parameters.bombs);
+        Assert.Equal(4f, level.Camera.height);
+        Assert.Equal(0.3f, Assert.Single(level.Piles).width);
+        Assert.Empty(level.Beams);
+        Assert.Empty(level.Decor);
+    }
+
+    [Fact]
+    public void ShippedLevelIsReadWrittenAndBuiltWithEverySection()
+    {
+        var text = ((TextAsset)Resources.Load("levels/19")).text;
+        var first = new Level(text);
+        Assert.Equal(first.ToString(), new Level(first.ToString()).ToString());
+
+        var level = Play.Level(19);
+        level.RetryLevel();
+        Assert.Equal(15, Object.FindObjectsOfType(typeof(BeamEditorClass)).Length);
+        var zones = Object.FindObjectsOfType(typeof(ZoneEditorClass));
+        Assert.Equal(2, zones.Length);
+        Assert.Single(Object.FindObjectsOfType(typeof(TriangleEditorClass)));
+        Assert.Equal(0.3f, ((PileEditorClass)Assert.Single(Object.FindObjectsOfType(typeof(PileEditorClass)))).width);
+        Assert.Single(Resources.FindObjectsOfTypeAll(typeof(HintCloudClass)));
+        var decor = System.Array.ConvertAll(Object.FindObjectsOfType(typeof(DecorEditorClass)), o => (DecorEditorClass)o);
+        Assert.Equal(2, decor.Length);
+        Assert.Equal(ZONE_TYPE.RED, decor[0].zone.type);
+        Assert.True(decor[1].zone == null);
+        var anim = (AnimObjectEditorClass)Assert.Single(Object.FindObjectsOfType(typeof(AnimObjectEditorClass)));
+        Assert.Equal(0, anim.id);
+        Assert.Equal(-1, anim.fx_id);
+        Assert.Same(anim, ((ZoneEditorClass)zones[0]).animObject);
+    }
+
+    [Fact]
+    public void EditorComponentsWorkOnTheEngine()
+    {
+        var pile = new GameObject("pile").AddComponent<PileEditorClass>();
+        pile.width = 0.05f;
+        pile.Update();
+        Assert.Equal(0.05f, pile.width);
+        Application.isPlaying = false;
+        try { pile.Update(); }
+        finally { Application.isPlaying = true; }
+        Assert.Equal(0.1f, pile.width);
+        Assert.Equal(0.1f, pile.transform.localScale.x);
+
+        var hint = HintEditorClass.Create();
+        Assert.Equal("HintEditor", hint.gameObject.name);
+        Assert.Null(hint.gameObject.collider);
+    }
 }
