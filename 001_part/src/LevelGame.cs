@@ -24,10 +24,10 @@ public class LevelGame : DemolitionIO{
 		new BombParameter(1,1.2f,3),
 		new BombParameter(-1,1.8f,2)
 	};
-	[System.NonSerialized]
-	private static int _tries;
-	[System.NonSerialized]
-	private static int _triesLevel	=	-1;
+	/// <summary>
+	/// Restarts since the level was loaded; a pass with none is a pass from the first try.
+	/// </summary>
+	private int _tries;
 	private UnityScript.Lang.Array _beams	=	new UnityScript.Lang.Array();
 	private BOMB_TYPE[] _bombs;
 	private int[] _delays;
@@ -44,10 +44,6 @@ public class LevelGame : DemolitionIO{
 		return parameters.heightGold;
 	}
 	public virtual void Start (){
-		if (_triesLevel != GetLevelNumber()) {
-			_triesLevel	=	GetLevelNumber();
-			_tries	=	0;
-		}
 		FromString(((TextAsset)Resources.Load("levels/" + GetLevelNumber())).text);
 		Build();
 		GameMenu.SetMode(MENU_MODE.DEFAULT);
@@ -169,15 +165,19 @@ public class LevelGame : DemolitionIO{
 	public BOMB_TYPE SetChangeBomb (BOMB_TYPE type){
 		if (_selected < 0) return BOMB_TYPE.DEFAULT;
 		BOMB_TYPE old	=	_bombs[_selected];
+		bool put	=	type != BOMB_TYPE.DEFAULT && type != old;
+		// With none of that type left, the beam keeps what it has.
+		if (put && _bombCount[(int)type - 1] == 0) {
+			Sound.SetBomb(false);
+			return old;
+		}
 		if (old != BOMB_TYPE.DEFAULT) TakeBomb(_selected);
-		if (type != BOMB_TYPE.DEFAULT && type != old) {
-			if (_bombCount[(int)type - 1] > 0) {
-				_bombCount[(int)type - 1]--;
-				_bombs[_selected]	=	type;
-				_delays[_selected]	=	BombsPlaced();
-				PutBombObject(_selected, 0, 0);
-			}
-			Sound.SetBomb(_bombs[_selected] == type);
+		if (put) {
+			_bombCount[(int)type - 1]--;
+			_bombs[_selected]	=	type;
+			_delays[_selected]	=	BombsPlaced();
+			PutBombObject(_selected, 0, 0);
+			Sound.SetBomb(true);
 		}
 		GameMenu.SetBombCount(_bombCount);
 		GameMenu.InitBombDelay(_delays[_selected], BombsPlaced());
