@@ -80,7 +80,9 @@ public static class Host
         point = Vector2.zero;
         var go = GameObject.Find(name);
         if (go == null || go.layer == 31) return false;
-        var p = CameraOf(go).WorldToScreenPoint(go.transform.position);
+        var camera = CameraOf(go);
+        if (camera == null) return false;
+        var p = camera.WorldToScreenPoint(go.transform.position);
         point = p;
         return p.z > 0 && p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y < Screen.height;
     }

@@ -66,7 +66,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public Collider collider;
-        public float distance;
     }
 
     public struct Bounds
@@ -137,7 +136,7 @@ namespace UnityEngine
                 }
                 if (far < Math.Max(near, 0) || near > best) continue;
                 best = Math.Max(near, 0);
-                hitInfo = new RaycastHit { transform = c.transform, collider = c, distance = best };
+                hitInfo = new RaycastHit { transform = c.transform, collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -70,7 +70,7 @@ namespace UnityEngine
             Send(b, "Awake");
         }
 
-        public static void Send(Component c, string message, params object[] args)
+        static void Send(Component c, string message, params object[] args)
         {
             var key = c.GetType().FullName + "." + message;
             MethodInfo m;

@@ -179,7 +179,6 @@ namespace UnityEngine
                 if (value != null) value.children.Add(this);
             }
         }
-        public int childCount { get { return children.Count; } }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
         public Transform Find(string name) { return children.Find(c => c.name == name); }
 

@@ -8,7 +8,7 @@ public class CONST
     /// </summary>
     public const bool UNLOCK_ALL_LEVELS = false;
 
-    public static string likeLinkFaceBook = "http://game.example/dm3d/like";
+    public static string likeLinkFaceBook = "http://game.example/like";
 
     /// <summary>
     /// A touch that travels more than this share of the screen width is a drag, not a tap.
