@@ -293,8 +293,7 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public sealed class GUITexture : Behaviour
