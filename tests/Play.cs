@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -39,15 +38,4 @@ static class Play
     public static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
 
     public static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-    public static T Field<T>(object target, string name)
-    {
-        var type = target as System.Type ?? target.GetType();
-        for (; type != null; type = type.BaseType)
-        {
-            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            if (field != null) return (T)field.GetValue(target is System.Type ? null : target);
-        }
-        throw new System.MissingFieldException(name);
-    }
 }

@@ -5,7 +5,7 @@ using P = PlayerProgressDemolition;
 
 public class ProgressTests
 {
-    static bool Unlocked(int achievement) { return Play.Field<Achievement[]>(typeof(PlayerProgress), "_achievements")[achievement].unlocked; }
+    static bool Unlocked(int achievement) { return ((Achievement[])typeof(PlayerProgress).GetField("_achievements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))[achievement].unlocked; }
 
     [Fact]
     public void ProgressIsKeptAcrossARestart()
