@@ -29,15 +29,31 @@ public class TutorialTests
     }
 
     [Fact]
-    public void TakingABombOffAndOrderingAreSteps()
+    public void TakingABombOffIsAStep()
     {
         Play.Level(1);
         Play.Run("tap beam_00", "tap BOMB_1");
         Assert.False(Play.Shown("beam_00/bomb"));
         Assert.Equal("BOMB", Play.Text("TUTORIAL_CAPTION"));
+    }
+
+    [Fact]
+    public void NoStepIsADeadEnd()
+    {
+        Play.Level(0);
+        Play.Run("back", "tap BUTTON_RESUME");
+        Assert.False(Play.Shown("PAUSE"));
+        Assert.Equal("DEMOLITION", Play.Text("TUTORIAL_CAPTION"));
+        Play.Run("tap BUTTON_VIEW", "tap beam_01", "tap BOMB_2");
+        Assert.Equal("BOMB", Play.Text("TUTORIAL_CAPTION"));
+
+        Play.Level(1);
+        Play.Run("tap beam_00", "back");
+        Assert.False(Play.Shown("beam_00/bomb"));
+        Assert.Equal("BOMB", Play.Text("TUTORIAL_CAPTION"));
 
         Play.Level(3);
-        Play.Run("tap beam_01", "tap BOMB_1", "drag RULE -64 0");
+        Play.Run("tap beam_04", "tap BOMB_1", "tap BUTTON_ON", "tap beam_04", "drag RULE -64 0");
         Assert.Equal("BOOM", Play.Text("TUTORIAL_CAPTION"));
     }
 

@@ -136,6 +136,9 @@ public class LevelGame : DemolitionIO{
 	public BOMB_TYPE GetSelectedBomb (){
 		return (_selected < 0) ? BOMB_TYPE.DEFAULT : _bombs[_selected];
 	}
+	public int GetBombCount (BOMB_TYPE type){
+		return _bombCount[(int)type - 1];
+	}
 	public bool IsSelected (GameObject beam){
 		return _selected >= 0 && (GameObject)_beams[_selected] == beam;
 	}

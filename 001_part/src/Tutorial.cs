@@ -61,7 +61,7 @@ public class Tutorial : MonoBehaviour
             case 3:
                 TutorialItem order = Item("ORDER", "Drag the ruler to set when this bomb goes off.",
                                           "ПОРЯДОК", "Двигайте линейку, чтобы задать очередь взрыва.");
-                order.canSetBombOrder = true;
+                order.canSetBombOrder = order.canSelectBeam = true;
                 return new TutorialItem[] { select, set, order, boom };
         }
         return null;
@@ -125,12 +125,12 @@ public class Tutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes the tap that a step without actions waits for, and moves on.
+    /// Takes the tap that a shown step without actions waits for, and moves on.
     /// </summary>
     public static bool WaitForClick()
     {
         TutorialItem item = Current();
-        if (item == null || AllowsAction(item)) return false;
+        if (item == null || _hidden || AllowsAction(item)) return false;
         Next();
         return true;
     }
@@ -141,11 +141,15 @@ public class Tutorial : MonoBehaviour
     public static bool CanHelp(int page) { return Current() == null; }
 
     /// <summary>
-    /// Closing the box without confirming takes its bomb off, so a step must allow that.
+    /// Closing the box without confirming takes its bomb off, so a step must allow that, and a
+    /// step that asks for the removal moves on when there is a bomb to take off.
     /// </summary>
     public static bool CanCloseBox(bool confirm)
     {
-        return Current() == null || confirm || Current().canRemoveBomb;
+        TutorialItem item = Current();
+        if (item == null || confirm) return true;
+        if (item.canRemoveBomb && Level().GetSelectedBomb() != BOMB_TYPE.DEFAULT) Next();
+        return item.canRemoveBomb;
     }
 
     public static bool CanRotateCameraHorizontal() { return Current() == null || Current().canRotateCameraHorizontal; }
@@ -159,16 +163,22 @@ public class Tutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// The same type as the selected beam's bomb takes it off; another type puts one on.
+    /// The same type as the selected beam's bomb takes it off; another type puts one on, and moves
+    /// the step on only when one of that type is left.
     /// </summary>
     public static bool CanSetChangeBomb(BOMB_TYPE type)
     {
         TutorialItem item = Current();
         if (item == null) return true;
-        bool remove = ((LevelGame)FindObjectOfType(typeof(LevelGame))).GetSelectedBomb() == type;
+        bool remove = Level().GetSelectedBomb() == type;
         bool allowed = remove ? item.canRemoveBomb : item.canSetBomb;
-        if (allowed) Next();
+        if (allowed && (remove || Level().GetBombCount(type) > 0)) Next();
         return allowed;
+    }
+
+    static LevelGame Level()
+    {
+        return (LevelGame)FindObjectOfType(typeof(LevelGame));
     }
 
     public static bool CanSetOrder() { return Current() == null || Current().canSetBombOrder; }
