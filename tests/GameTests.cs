@@ -36,11 +36,14 @@ public class GameTests
         Play.Run("tap beam_00", "tap BOMB_1", "tap BUTTON_ON", "tap beam_01", "tap BOMB_1", "tap BUTTON_ON");
         Play.Run("tap beam_00", "drag RULE -64 0", "tap beam_01", "drag RULE 64 0");
         Assert.Equal(1f, GameObject.Find("RULE").animation["game_rule"].time);
+        Play.Run("tap BUTTON_OFF", "tap beam_00");
+        Assert.Equal(1f, GameObject.Find("RULE").animation["game_rule"].time);
+        Play.Run("tap BUTTON_ON", "tap beam_01", "tap BOMB_1", "tap BUTTON_ON");
         level.ExplodeLevel();
         Host.Wait(0.2f);
-        Assert.True(Standing("beam_00") && !Standing("beam_01"));
+        Assert.True(Standing("beam_01") && !Standing("beam_00"));
         Host.Wait(0.5f);
-        Assert.False(Standing("beam_00"));
+        Assert.False(Standing("beam_01"));
     }
 
     [Fact]

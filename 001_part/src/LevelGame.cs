@@ -198,6 +198,10 @@ public class LevelGame : DemolitionIO{
 	private void  TakeBomb (int beam){
 		_bombCount[(int)_bombs[beam] - 1]++;
 		_bombs[beam]	=	BOMB_TYPE.DEFAULT;
+		// The bombs after it move up one, so that the delays stay 1 to the number of bombs.
+		for (int i = 0; i < _delays.Length; i++) {
+			if (_delays[i] > _delays[beam]) _delays[i]--;
+		}
 		_delays[beam]	=	0;
 		DestroyImmediate(((GameObject)_beams[beam]).transform.Find("bomb").gameObject);
 	}
