@@ -91,10 +91,9 @@ public static class GameScene
         menu.scores = new[] { Text("SCORE", e, 0, 101.2f), Text("BEST", e, 0, 100.8f), Text("TOTAL", e, 0, 100.4f) };
         Button("BUTTON_MENU", e, -3, 98.5f);
         Button("BUTTON_RESTART", e, -1.5f, 98.5f);
-        menu.next = Button("BUTTON_NEXT", e, 0, 98.5f).AddComponent<MeshFilter>();
+        Button("BUTTON_NEXT", e, 0, 98.5f);
         menu.facebook = Button("BUTTON_FACEBOOK", e, 2, 98.5f).AddComponent<MeshFilter>();
         menu.twitter = Button("BUTTON_TWITTER", e, 3, 98.5f).AddComponent<MeshFilter>();
-        menu.nextMeshes = Named<Mesh>("next_", 2);
         menu.captionMeshes = new[] { new Mesh { name = "level_complete" }, new Mesh { name = "level_failed" }, new Mesh { name = "level_complete_ru" }, new Mesh { name = "level_failed_ru" } };
         menu.facebookMeshes = Named<Mesh>("facebook_", 2);
         menu.twitterMeshes = Named<Mesh>("twitter_", 2);
@@ -119,9 +118,9 @@ public static class GameScene
         menu.continueText = Text("CONTINUE", m, 0, 96.8f, "Tap twice to go on").gameObject;
         menu.loading = new[] { Text("LOADING", m, 0, 100, "LOADING...").gameObject, Text("LOADING_V", m, 0, 100, "LOADING...").gameObject };
 
-        menu.aerobombButton = Button("AERO_BOMB", m, 0, 101.5f);
+        menu.aerobombButton = Button("AERO_BOMB", m, 0, 102.9f);
         menu.aerobombButton.layer = 8;
-        menu.aeroBombNumber = Text("AERO_NUMBER", menu.aerobombButton.transform, 0.5f, 101.5f).gameObject.AddComponent<AeroBombNumber>();
+        menu.aeroBombNumber = Text("AERO_NUMBER", menu.aerobombButton.transform, 0.5f, 102.9f).gameObject.AddComponent<AeroBombNumber>();
         menu.aeroBombPrompt = Obj("AERO_PROMPT", m, 0, 100);
         menu.aeroBombPrompt.layer = 10;
         Text("PROMPT_TEXT", menu.aeroBombPrompt.transform, 0, 100.5f, "Air strike: watch a video or buy strikes");

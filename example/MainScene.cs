@@ -64,10 +64,7 @@ public static class MainScene
         Text("WEB_TEXT", select._web.transform, 100, 0.5f, "Buy the full game to open every location");
         Button("GOOGLE", select._web.transform, 99, -1, -2);
         Button("CLOSE", select._web.transform, 101, -1, -2);
-        select._ok = Obj("OK", select._web.transform, 100, -1.6f, -2);
-        select._buy = Obj("BUY", select._web.transform, 100, -1.6f, -2);
         select.WebMat = Mat("web");
-        select.hideBonus = new GameObject[0];
         select.hideWhenLoding = new[] { select.locations, select.levels };
     }
 }

@@ -7,7 +7,7 @@ public static class Program
 {
     public static void Main()
     {
-        PlayerPrefs.path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "demolition-example", "playerprefs.txt");
+        PlayerPrefs.path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "demolition-example", "playerprefs.txt");
         Console.WriteLine("PlayerPrefs file: " + PlayerPrefs.path);
         Host.Start();
         string line;
