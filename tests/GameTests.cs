@@ -144,7 +144,7 @@ public class GameTests
 
         Play.Run("tap BUTTON_RESTART", "tap AERO_BOMB");
         Assert.True(Play.Shown("PURCHASE_BOMB_3"));
-        Play.Run("tap PURCHASE_BOMB_3");
+        Play.Run("tap PURCHASE_BOMB_3", "wait 3");
         Assert.Equal("InApp Purchase failed", Play.Text("NOTICE_TEXT"));
         Assert.True(Play.Shown("BUTTON_BOOM") && !Play.Shown("PURCHASE_BOMB_3"));
         Assert.True(Standing("beam_00"));

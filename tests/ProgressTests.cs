@@ -53,7 +53,16 @@ public class ProgressTests
     public void AchievementsFollowTheProgress()
     {
         Play.Begin();
-        for (var i = 0; i < 19; i++) P.LevelComplete(i, 10, 3);
+        P.LevelComplete(0, 10, 3);
+        P.OneBombPass();
+        P.OneTry();
+        foreach (var notice in new[] { "Starter", "Thrifty", "Lucky" })
+        {
+            Assert.Equal(notice, Play.Text("NOTICE_TEXT"));
+            Host.Wait(3.1f);
+        }
+        Assert.False(Play.Shown("NOTICE_TEXT"));
+        for (var i = 1; i < 19; i++) P.LevelComplete(i, 10, 3);
         Assert.True(Unlocked(2) && Unlocked(22) && !Unlocked(23) && !Unlocked(3) && !Unlocked(7) && !Unlocked(13));
         Assert.False(MainMenu.showCup);
         P.LevelComplete(19, 10, 3);
@@ -61,7 +70,6 @@ public class ProgressTests
         Assert.True(MainMenu.showCup);
         Assert.False(P.UnlockAchievement(13));
 
-        P.OneTry();
         P.OneTry();
         Assert.True(Unlocked((int)ProfileAchievements.Lucky) && !Unlocked((int)ProfileAchievements.Sharpshooter));
         P.OneTry();
@@ -100,6 +108,7 @@ public class ProgressTests
         P.UseAerobomb(DM3D_ITEM.AEROBOMB_3, results.Add);
         Assert.Equal(0, P.GetAerobombCount());
         P.UseAerobomb(DM3D_ITEM.AEROBOMB_3, results.Add);
+        Host.Wait(3.1f);
         Assert.Equal("InApp Purchase failed", Play.Text("NOTICE_TEXT"));
         Assert.False(Unlocked((int)ProfileAchievements.Prediller));
         GoogleIAB.paysInTest = true;
