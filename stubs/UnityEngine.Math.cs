@@ -90,6 +90,7 @@ namespace UnityEngine
         public static float Round(float f) { return (float)Math.Round(f); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     }
 
@@ -100,7 +101,7 @@ namespace UnityEngine
         static IEnumerable<Collider> Colliders(int layerMask)
         {
             foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
-                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
+                if ((layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
@@ -139,16 +140,11 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
+        /// The boxes whose nearest point lies within the radius.
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return OverlapSphere(position, radius, DefaultRaycastLayers);
-        }
-
-        /// The boxes whose nearest point lies within the radius.
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-        {
             var found = new List<Collider>();
-            foreach (var c in Colliders(layerMask))
+            foreach (var c in Colliders(DefaultRaycastLayers))
             {
                 Bounds b = c.bounds;
                 var p = new Vector3(Mathf.Clamp(position.x, b.min.x, b.max.x), Mathf.Clamp(position.y, b.min.y, b.max.y),

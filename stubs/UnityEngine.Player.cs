@@ -113,13 +113,13 @@ namespace UnityEngine
             foreach (var b in _behaviours.ToArray())
                 if (!b.destroyed && b.gameObject.active && !b.awoken) Awake(b);
             foreach (var b in _behaviours.ToArray())
-                if (!b.destroyed && b.gameObject.active && b.enabled && !b.started)
+                if (!b.destroyed && b.gameObject.active && !b.started)
                 {
                     b.started = true;
                     Send(b, "Start");
                 }
             foreach (var b in _behaviours.ToArray())
-                if (!b.destroyed && b.gameObject.active && b.enabled && b.started) Send(b, "Update");
+                if (!b.destroyed && b.gameObject.active && b.started) Send(b, "Update");
             foreach (Animation a in Object.FindObjectsOfType(typeof(Animation))) a.Advance(frameTime);
             for (var pass = 0; pass < 50 && Resume(false); pass++) { }
             Resume(true);

@@ -85,7 +85,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -196,10 +195,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -307,7 +303,6 @@ namespace UnityEngine
     /// A box of one unit, turned and scaled with its transform.
     public class Collider : Component
     {
-        public bool enabled = true;
         public Bounds bounds
         {
             get

@@ -108,6 +108,7 @@ public class GameTests
         Play.Run("wait 5", "tap BUTTON_SKIP");
         Assert.True(Play.Shown("SKIP_TEXT"));
         Assert.Equal(4, LevelSelect.GetLevel());
+        Assert.True(PlayerProgressDemolition.CanSkipLevel(21));
         PlayerProgressDemolition.LevelComplete(2, 10, 1);
         Play.Run("tap BUTTON_SKIP", "wait 1");
         Assert.Equal(5, LevelSelect.GetLevel());
@@ -148,5 +149,16 @@ public class GameTests
         Assert.Equal("InApp Purchase failed", Play.Text("NOTICE_TEXT"));
         Assert.True(Play.Shown("BUTTON_BOOM") && !Play.Shown("PURCHASE_BOMB_3"));
         Assert.True(Standing("beam_00"));
+        Assert.False(ProgressTests.Unlocked((int)ProfileAchievements.Prediller));
+
+        GoogleIAB.paysInTest = true;
+        Play.Run("tap AERO_BOMB", "tap PURCHASE_BOMB_3", "wait 5");
+        Assert.Equal(2, PlayerProgressDemolition.GetAerobombCount());
+        Assert.False(Standing("beam_00"));
+        Assert.True(ProgressTests.Unlocked((int)ProfileAchievements.Prediller));
+        PlayerProgressDemolition.UseAerobomb(DM3D_ITEM.AEROBOMB_10, result => { });
+        PlayerProgressDemolition.UseAerobomb(DM3D_ITEM.AEROBOMB_1, result => { });
+        Assert.Equal(11, PlayerProgressDemolition.GetAerobombCount());
+        Assert.Empty(GoogleIAB.owned);
     }
 }

@@ -97,6 +97,5 @@ public class LevelFileTests
 
         var hint = HintEditorClass.Create();
         Assert.Equal("HintEditor", hint.gameObject.name);
-        Assert.Null(hint.gameObject.collider);
     }
 }

@@ -61,11 +61,13 @@ public class MenuTests
         Play.Run("tap GOOGLE");
         Assert.False(Play.Shown("GOOGLE"));
         Assert.True(CONST.IS_DEMO());
+        Assert.False(LevelBuy.GetAdsStatus());
         Assert.True(Play.Shown("LOCK_1"));
 
         GoogleIAB.paysInTest = true;
         Play.Run("tap LOCATION_1", "tap GOOGLE");
         Assert.False(CONST.IS_DEMO());
+        Assert.True(LevelBuy.GetAdsStatus());
         Assert.False(Play.Shown("LOCK_1"));
         Play.Run("tap LOCATION_1");
         Assert.Equal("PARIS", Play.Text("LOCATION_TEXT"));

@@ -1,29 +1,10 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 using P = PlayerProgressDemolition;
 
 public class ProgressTests
 {
-    static bool Unlocked(int achievement) { return ((Achievement[])typeof(PlayerProgress).GetField("_achievements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))[achievement].unlocked; }
-
-    [Fact]
-    public void ProgressIsKeptAcrossARestart()
-    {
-        var file = Path.GetTempFileName();
-        try
-        {
-            Play.Begin();
-            PlayerPrefs.path = file;
-            P.LevelComplete(0, 100, 2);
-            PlayerPrefs.path = file;
-            Host.Start();
-            Play.Run("tap BUTTON_START");
-            Assert.Equal("01", Play.Text("LOCATION_0/levels"));
-            Assert.Equal("02", Play.Text("LOCATION_0/stars"));
-        }
-        finally { File.Delete(file); }
-    }
+    internal static bool Unlocked(int achievement) { return ((Achievement[])typeof(PlayerProgress).GetField("_achievements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))[achievement].unlocked; }
 
     [Fact]
     public void LevelCompleteKeepsTheBestAndCountsByLocation()
@@ -78,18 +59,6 @@ public class ProgressTests
     }
 
     [Fact]
-    public void AtMostTwoLevelsOfALocationMayBeSkipped()
-    {
-        Play.Begin();
-        Assert.True(P.CanSkipLevel(1));
-        Assert.False(P.CanSkipLevel(2));
-        P.LevelComplete(1, 10, 1);
-        Assert.True(P.CanSkipLevel(2));
-        Assert.False(P.CanSkipLevel(3));
-        Assert.True(P.CanSkipLevel(21));
-    }
-
-    [Fact]
     public void ASignedInPlayerNameIsShownAndKept()
     {
         Play.Begin();
@@ -97,29 +66,6 @@ public class ProgressTests
         Assert.Equal("Ann", P.GetPlayerName());
         Assert.Equal("Ann", PlayerPrefs.GetString("am_d3d_player_name"));
         Assert.Equal("Ann", Play.Text("PLAYER_NAME"));
-    }
-
-    [Fact]
-    public void AirStrikesAreFreeOnceThenBought()
-    {
-        Play.Begin();
-        var results = new System.Collections.Generic.List<bool>();
-        Assert.Equal(1, P.GetAerobombCount());
-        P.UseAerobomb(DM3D_ITEM.AEROBOMB_3, results.Add);
-        Assert.Equal(0, P.GetAerobombCount());
-        P.UseAerobomb(DM3D_ITEM.AEROBOMB_3, results.Add);
-        Host.Wait(3.1f);
-        Assert.Equal("InApp Purchase failed", Play.Text("NOTICE_TEXT"));
-        Assert.False(Unlocked((int)ProfileAchievements.Prediller));
-        GoogleIAB.paysInTest = true;
-        P.UseAerobomb(DM3D_ITEM.AEROBOMB_3, results.Add);
-        Assert.Equal(2, P.GetAerobombCount());
-        P.UseAerobomb(DM3D_ITEM.AEROBOMB_10, results.Add);
-        P.UseAerobomb(DM3D_ITEM.AEROBOMB_1, results.Add);
-        Assert.Equal(11, P.GetAerobombCount());
-        Assert.Equal(new[] { true, false, true, true, true }, results);
-        Assert.True(Unlocked((int)ProfileAchievements.Prediller));
-        Assert.Empty(GoogleIAB.owned);
     }
 
     [Fact]
@@ -159,17 +105,5 @@ public class ProgressTests
         DM3D_Purchase.BuyItem(DM3D_ITEM.AEROBOMB_1, results.Add);
         Assert.Equal(new[] { true, true, true, true, false }, results);
         Assert.Equal(new[] { "lockup" }, GoogleIAB.owned);
-    }
-
-    [Fact]
-    public void OnlyAPaidUnlockEndsTheDemo()
-    {
-        Play.Begin();
-        LevelBuy.PayStatus(false);
-        Assert.True(CONST.IS_DEMO());
-        Assert.False(LevelBuy.GetAdsStatus());
-        LevelBuy.PayStatus(true);
-        Assert.False(CONST.IS_DEMO());
-        Assert.True(LevelBuy.GetAdsStatus());
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// An achievement and whether it is stored as unlocked.
 /// </summary>
+[System.Serializable]
 public class Achievement
 {
     public string title;

@@ -1,6 +1,7 @@
 /// <summary>
 /// Zone counts after an explosion: how many of each kind there are and how many were reached.
 /// </summary>
+[System.Serializable]
 public struct AcivatedStruct
 {
     public int greenCount;

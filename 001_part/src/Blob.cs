@@ -2,6 +2,7 @@
 /// Named slots of stored values. Slot 0 is kept under prefix + "_bl_" + name, slot n under the
 /// same key followed by n.
 /// </summary>
+[System.Serializable]
 public abstract class Blob
 {
     public string name;

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[System.Serializable]
 public class BlobInt : Blob
 {
     public BlobInt(string name, int slots) : base(name, slots)

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[System.Serializable]
 public class BlobString : Blob
 {
     public BlobString(string name, int slots) : base(name, slots)
@@ -18,7 +19,7 @@ public class BlobString : Blob
     public void Set(int slot, string value)
     {
         string old = Get(slot);
-        char[] merged = new char[System.Math.Max(old.Length, value.Length)];
+        char[] merged = new char[Mathf.Max(old.Length, value.Length)];
         for (int i = 0; i < merged.Length; i++)
         {
             char a = i < old.Length ? old[i] : ' ';

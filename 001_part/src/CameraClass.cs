@@ -29,7 +29,7 @@ public class CameraClass : MonoBehaviour
 
     public static void UpdateCam()
     {
-        if (_this != null) _this.UpdateCamera();
+        _this.UpdateCamera();
     }
 
     /// <summary>
@@ -37,7 +37,7 @@ public class CameraClass : MonoBehaviour
     /// </summary>
     public static bool CanClickMenuItem()
     {
-        return _this == null || !_this._dragging;
+        return !_this._dragging;
     }
 
     /// <summary>

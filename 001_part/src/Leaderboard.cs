@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A leaderboard and the best score stored for it.
 /// </summary>
+[System.Serializable]
 public class Leaderboard
 {
     public string title;

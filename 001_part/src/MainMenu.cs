@@ -30,11 +30,6 @@ public class MainMenu : Base3dMenu
         _layer = 8;
     }
 
-    public override void OnDestroy()
-    {
-        _this = null;
-    }
-
     public override void Start()
     {
         showCup = false;

@@ -23,27 +23,27 @@ public class Sound : MonoBehaviour
 
     static void Play(AudioSource source)
     {
-        if (_this != null && SoundMusic.IsOnSound())
+        if (SoundMusic.IsOnSound())
             source.Play();
     }
 
     public static void BombBox(bool open)
     {
-        if (_this != null) Play(open ? _this.boxOpen : _this.boxClose);
+        Play(open ? _this.boxOpen : _this.boxClose);
     }
 
     public static void Menu(bool show)
     {
-        if (_this != null) Play(show ? _this.menuOpen : _this.menuClose);
+        Play(show ? _this.menuOpen : _this.menuClose);
     }
 
     public static void DelayBomb()
     {
-        if (_this != null) Play(_this.delay);
+        Play(_this.delay);
     }
 
     public static void SetBomb(bool done)
     {
-        if (_this != null) Play(done ? _this.bombSet : _this.error);
+        Play(done ? _this.bombSet : _this.error);
     }
 }

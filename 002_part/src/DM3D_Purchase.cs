@@ -2,8 +2,9 @@ using UnityEngine;
 
 
 /// <summary>
-/// Each value is the index of its product in _items. CareTaker, Marshal, ALL and
-/// DEMOLITION3D_NO_ADS are the names that callers use for the same products.
+/// AEROBOMB_1 to REMOVEADS are the indices of their products in _items; ENERGY has no product
+/// there. CareTaker, Marshal, ALL and DEMOLITION3D_NO_ADS are the names that callers use for the
+/// same products.
 /// </summary>
 public enum DM3D_ITEM
 {
