@@ -73,13 +73,21 @@ public static class Host
     }
 
     /// <summary>
-    /// Where the active object of that name is on its camera's screen; false when it is not shown.
+    /// Where the active object of that name is on its camera's screen, or the middle of its GUI texture;
+    /// false when it is not shown.
     /// </summary>
     static bool OnScreen(string name, out Vector2 point)
     {
         point = Vector2.zero;
         var go = GameObject.Find(name);
         if (go == null || go.layer == 31) return false;
+        var gui = go.guiTexture;
+        if (gui != null)
+        {
+            var inset = gui.pixelInset;
+            point = new Vector2(go.transform.position.x * Screen.width + inset.x + inset.width / 2, go.transform.position.y * Screen.height + inset.y + inset.height / 2);
+            return inset.width > 0;
+        }
         var camera = CameraOf(go);
         if (camera == null) return false;
         var p = camera.WorldToScreenPoint(go.transform.position);
@@ -137,8 +145,8 @@ public static class Host
             var mesh = go.GetComponent<TextMesh>();
             if (mesh != null && mesh.text != "") text.Append("text " + Path(go) + ": " + mesh.text + "\n");
         }
-        var lit = shown.Where(go => go.GetComponent<TextMesh>() == null && go.renderer != null && go.renderer.enabled);
-        text.Append("lit: " + string.Join(" ", lit.Select(go => Path(go) + (go.renderer.material != null ? "(" + go.renderer.material.name + ")" : ""))) + "\n");
+        var lit = shown.Where(go => go.GetComponent<TextMesh>() == null && (go.renderer != null && go.renderer.enabled || go.guiTexture != null && go.guiTexture.pixelInset.width > 0));
+        text.Append("lit: " + string.Join(" ", lit.Select(go => Path(go) + (go.renderer != null && go.renderer.material != null ? "(" + go.renderer.material.name + ")" : ""))) + "\n");
         foreach (var go in shown.Where(go => go.animation != null))
             foreach (var state in go.animation.states.Where(s => s.enabled && s.speed == 0))
                 text.Append("clip " + go.name + " " + state.name + ": " + state.time.ToString("0.0", CultureInfo.InvariantCulture) + "\n");

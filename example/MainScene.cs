@@ -9,7 +9,7 @@ public static class MainScene
         LocalizationOnce();
         if (Object.FindObjectOfType(typeof(MobclixDemolitionBanner)) == null)
         {
-            var banner = Obj("BANNER", null, 0, 0);
+            var banner = Obj("BANNER", null, 0.5f, 1);
             banner.AddComponent<GUITexture>();
             banner.AddComponent<MobclixDemolitionBanner>();
         }

@@ -295,7 +295,8 @@ namespace UnityEngine
     public sealed class GUITexture : Behaviour
     {
         public Rect pixelInset;
-        public bool HitTest(Vector3 screenPosition) { return pixelInset.Contains(screenPosition); }
+        /// The inset is in pixels from the transform's position, which is in viewport units.
+        public bool HitTest(Vector3 screenPosition) { return pixelInset.Contains(new Vector2(screenPosition.x - transform.position.x * Screen.width, screenPosition.y - transform.position.y * Screen.height)); }
     }
 
     public sealed class ParticleEmitter : Component { }

@@ -74,6 +74,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheBannerSellsNoAds()
+    {
+        Play.Begin();
+        Play.Run("tap BUTTON_START", "tap BANNER");
+        Assert.False(LevelBuy.GetAdsStatus());
+        Assert.True(Play.Shown("BANNER"));
+
+        GoogleIAB.paysInTest = true;
+        Assert.Equal("", Play.Run("tap BANNER"));
+        Assert.True(LevelBuy.GetAdsStatus());
+        Assert.False(Play.Shown("BANNER"));
+        Assert.True(CONST.IS_DEMO());
+    }
+
+    [Fact]
     public void TheDemoCountsAsLiked()
     {
         Play.Begin();

@@ -42,7 +42,7 @@ public class MobclixDemolitionBanner : MonoBehaviour{
 		}
 	}
 	public virtual void Update (){
-		float	bannerScale	=	0;
+		float	bannerScale	=	Screen.width / 480f;
 		// A zero scale or a hidden state gives the texture a zero-size inset, so nothing is drawn.
 		if (bannerScale > 0 && _visible) {
 			this.guiTexture.pixelInset = new Rect (160 * bannerScale, -25 * bannerScale, 35 * bannerScale, 25 * bannerScale)	;
@@ -58,7 +58,7 @@ public class MobclixDemolitionBanner : MonoBehaviour{
 				Destroy (_this.gameObject);
 			} else {
 				Debug.Log ("AdMob >>> createBanner");
-				_visible	=	false;
+				_visible	=	true;
 			}
 		}
 	}
