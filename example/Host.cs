@@ -145,7 +145,7 @@ public static class Host
             var mesh = go.GetComponent<TextMesh>();
             if (mesh != null && mesh.text != "") text.Append("text " + Path(go) + ": " + mesh.text + "\n");
         }
-        var lit = shown.Where(go => go.GetComponent<TextMesh>() == null && (go.renderer != null && go.renderer.enabled || go.guiTexture != null && go.guiTexture.pixelInset.width > 0));
+        var lit = shown.Where(go => go.GetComponent<TextMesh>() == null && (go.renderer != null && go.renderer.enabled || go.guiTexture != null && OnScreen(Path(go), out p)));
         text.Append("lit: " + string.Join(" ", lit.Select(go => Path(go) + (go.renderer != null && go.renderer.material != null ? "(" + go.renderer.material.name + ")" : ""))) + "\n");
         foreach (var go in shown.Where(go => go.animation != null))
             foreach (var state in go.animation.states.Where(s => s.enabled && s.speed == 0))
