@@ -1,6 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class GameMenu : Base3dMenu
@@ -88,12 +86,11 @@ public class GameMenu : Base3dMenu
     public static void InitBombDelay(int delay, int maxDelay)
     {
         // 7 selects "game_rule" through PlayAnim's 1-based index.
-        float num = 7;
-        PlayAnim(_gameMenu.rule_hor.animation,(int)num,1);
+        PlayAnim(_gameMenu.rule_hor.animation,7,1);
         // Speed 0 freezes the ruler, so its time serves as a display of the delay value.
         _gameMenu.rule_hor.animation[AnimName[6]].speed = 0;
         _gameMenu.rule_hor.animation[AnimName[6]].time = delay;
-        PlayAnim(_gameMenu.rule_ver.animation,(int)num,1);
+        PlayAnim(_gameMenu.rule_ver.animation,7,1);
         _gameMenu.rule_ver.animation[AnimName[6]].speed = 0;
         _gameMenu.rule_ver.animation[AnimName[6]].time = delay;        
         
@@ -135,8 +132,8 @@ public class GameMenu : Base3dMenu
         
         
         // Captions come in pairs, with English at 0 to 1 and Russian at 2 to 3.
-        _gameMenu.caption[0].mesh = _gameMenu.captionMeshes[0 + 0 + (!Localization.IsRussian() ? 0 : 2)];
-        _gameMenu.caption[1].mesh = _gameMenu.captionMeshes[1 + 0 + (!Localization.IsRussian() ? 0 : 2)];
+        _gameMenu.caption[0].mesh = _gameMenu.captionMeshes[0 + (!Localization.IsRussian() ? 0 : 2)];
+        _gameMenu.caption[1].mesh = _gameMenu.captionMeshes[1 + (!Localization.IsRussian() ? 0 : 2)];
         if (complete)
         {
             // Stars 0 to 2 are lit one by one up to starCount; a starCount of 3 or more lights all
@@ -184,12 +181,12 @@ public class GameMenu : Base3dMenu
             }
             
             AcivatedStruct ao = ZoneClass.GetActivatedCount();
-            _gameMenu.boxText[0].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ao.greenActivatedCount,"/"),ao.greenCount);
+            _gameMenu.boxText[0].text = ao.greenActivatedCount + "/" + ao.greenCount;
             // Green is marked bad unless every green zone was activated; red is marked bad if any
             // red zone was activated.
             _gameMenu.symbols[0].material = _gameMenu.symbolMaterials[(ao.greenActivatedCount!=ao.greenCount)?1:0];
             
-            _gameMenu.boxText[1].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ao.redActivatedCount,"/"),ao.redCount);
+            _gameMenu.boxText[1].text = ao.redActivatedCount + "/" + ao.redCount;
             _gameMenu.symbols[1].material = _gameMenu.symbolMaterials[(ao.redActivatedCount!=0)?1:0];
             
             SetMode(MENU_MODE.END_LOOSE);
@@ -268,13 +265,12 @@ public class GameMenu : Base3dMenu
     
     public override void Awake()
     {
-        float num = 7;
         _canCameraUpdate = true;
         _gameMenu = this;
         _level = (LevelGame)FindObjectOfType(typeof(LevelGame));
         
-        PlayAnim(_gameMenu.rule_hor.animation, (int)num, 0);
-        PlayAnim(_gameMenu.rule_ver.animation, (int)num, 0);
+        PlayAnim(_gameMenu.rule_hor.animation, 7, 0);
+        PlayAnim(_gameMenu.rule_ver.animation, 7, 0);
         
         float aspect = camera.aspect;
         if (aspect > 1) aspect = 1 / aspect;
@@ -437,7 +433,7 @@ public class GameMenu : Base3dMenu
         // A zero start position means no drag is active. A drag that truly begins at coordinate 0
         // is therefore treated as no drag.
         if (_startPos == 0) return;
-        float aw = _startPos;
+        float currentPos = _startPos;
         bool wasClick = false;
         
         // While a drag runs, the camera must not also react to the same touch.
@@ -457,7 +453,7 @@ public class GameMenu : Base3dMenu
             if(_fingerID == touch.fingerId)
             {
                 if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
-                    aw = (!_isCurrentOrientationHorisontal) ? touch.position.y : touch.position.x;
+                    currentPos = (!_isCurrentOrientationHorisontal) ? touch.position.y : touch.position.x;
                 if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     wasClick = true;
@@ -470,17 +466,17 @@ public class GameMenu : Base3dMenu
         // 1080-pixel height, a 108-pixel drag shifts the time by 1. The divisor is the dimension
         // across the drag axis, because the drag coordinate is x when horizontal and y when
         // vertical.
-        float newTime = _gameMenu.rule_hor.animation[AnimName[6]].time - 10 * (aw - _startPos) / ((!_isCurrentOrientationHorisontal) ? Screen.width : Screen.height);
+        float newTime = _gameMenu.rule_hor.animation[AnimName[6]].time - 10 * (currentPos - _startPos) / ((!_isCurrentOrientationHorisontal) ? Screen.width : Screen.height);
 		// The lower bound is 1 whenever a delay is allowed and 0 when maxDelay is zero or
 		// negative, so a bomb never gets delay 0 while delays exist; with maxDelay 0 the clamp
 		// pins the time to 0.
-		newTime = Mathf.Clamp(newTime, ((float)_maxDelay <= (float)0) ? 0 : 1, (float)_maxDelay);
+		newTime = Mathf.Clamp(newTime, (_maxDelay <= 0) ? 0 : 1, _maxDelay);
         // Both ruler animations are kept at the same time so switching orientation shows the same
         // delay.
         _gameMenu.rule_hor.animation[AnimName[6]].time = _gameMenu.rule_ver.animation[AnimName[6]].time = newTime;
         // The start position becomes the last sample, so the next frame only applies the new
         // movement since this frame.
-        _startPos = aw;
+        _startPos = currentPos;
         
         
         // The drag ends only when that finger lifts or is cancelled, and the result is then
@@ -491,7 +487,6 @@ public class GameMenu : Base3dMenu
     
     private System.Collections.IEnumerator PressEnd(float newTime)
     {
-        float num = 7;
         float nearestTime = Mathf.Round(newTime);
         // Speed is chosen so that, over the 0.1 s wait, the animation glides from the dragged time
         // to the rounded delay; 2.7 rounds to 3, giving a speed of (3 - 2.7) / 0.1 = 3.
@@ -507,8 +502,8 @@ public class GameMenu : Base3dMenu
         // precisely on the integer.
         _gameMenu.rule_hor.animation[AnimName[6]].time = _gameMenu.rule_ver.animation[AnimName[6]].time = nearestTime;
         
-        PlayAnim(_gameMenu.rule_hor.animation,(int)num, 0);
-        PlayAnim(_gameMenu.rule_ver.animation,(int)num, 0);
+        PlayAnim(_gameMenu.rule_hor.animation,7, 0);
+        PlayAnim(_gameMenu.rule_ver.animation,7, 0);
 
         // Resetting to 0 ends the drag; the rest of the class uses 0 to mean that no drag is
         // running.
@@ -586,7 +581,7 @@ public class GameMenu : Base3dMenu
         Animation anim = null;
         if (null != btn) anim = btn.animation;
         // The button animation plays halfway before the action, so the press is seen first.
-        if (null != anim) yield return new WaitForSeconds(PlayAnim(anim,(int)4, 1) * 0.5f);
+        if (null != anim) yield return new WaitForSeconds(PlayAnim(anim,4, 1) * 0.5f);
         
         //ON_Click sound
         if (SoundMusic.IsOnSound() && null != btn && null != btn.audio) btn.audio.Play();
@@ -668,7 +663,7 @@ public class GameMenu : Base3dMenu
                         if (null != btn)
                         {
                             anim = btn.transform.parent.animation;
-                            yield return new WaitForSeconds(PlayAnim(anim,(int)5, 1)*0.5f);
+                            yield return new WaitForSeconds(PlayAnim(anim,5, 1)*0.5f);
                         }
                         break;
                     case "BUTTON_OFF":
@@ -681,7 +676,7 @@ public class GameMenu : Base3dMenu
                             if (null != btn)
                             {
                                 anim = btn.transform.parent.animation;
-                                yield return new WaitForSeconds(PlayAnim(anim,(int)6, 1)*0.5f);
+                                yield return new WaitForSeconds(PlayAnim(anim,6, 1)*0.5f);
                             }
     
                             yield return StartCoroutine(_SetMode(MENU_MODE.VIEW));
@@ -1040,8 +1035,8 @@ public class GameMenu : Base3dMenu
         box_ver.SetActiveRecursively(true);
         // Speed -1 plays the same clip backwards to hide; the wait uses the vertical clip's
         // length.
-        PlayAnim(box_hor.animation,(int)2, (!show) ? -1 : 1);
-        yield return new WaitForSeconds(PlayAnim(box_ver.animation, (int)2, (!show) ? -1 : 1));
+        PlayAnim(box_hor.animation,2, (!show) ? -1 : 1);
+        yield return new WaitForSeconds(PlayAnim(box_ver.animation, 2, (!show) ? -1 : 1));
 		if (!show) 
 		{
 			box_ver.SetActiveRecursively(false);
@@ -1063,10 +1058,10 @@ public class GameMenu : Base3dMenu
         }
         delay_hor.SetActiveRecursively(true);
         delay_ver.SetActiveRecursively(true);
-        PlayAnim(delay_hor.animation,(int)3, (!open) ? -1 : 1);
-        PlayAnim(delay_ver.animation,(int)3, (!open) ? -1 : 1);
-        PlayAnim(box_hor.animation,(int)3, (!open) ? -1 : 1);
-        yield return new WaitForSeconds(PlayAnim(box_ver.animation,(int)3, (!open) ? -1 : 1));
+        PlayAnim(delay_hor.animation,3, (!open) ? -1 : 1);
+        PlayAnim(delay_ver.animation,3, (!open) ? -1 : 1);
+        PlayAnim(box_hor.animation,3, (!open) ? -1 : 1);
+        yield return new WaitForSeconds(PlayAnim(box_ver.animation,3, (!open) ? -1 : 1));
 		if (!open)
 		{
 			delay_hor.SetActiveRecursively(false);
@@ -1079,7 +1074,7 @@ public class GameMenu : Base3dMenu
     {
         if (!show) Sound.Menu(show);
         pause.SetActiveRecursively(true);
-        yield return new WaitForSeconds(PlayAnim(pauseAnim, (int)1, (!show) ? -1 : 1));
+        yield return new WaitForSeconds(PlayAnim(pauseAnim, 1, (!show) ? -1 : 1));
 		if (!show) pause.SetActiveRecursively(false);
     }
 
@@ -1087,7 +1082,7 @@ public class GameMenu : Base3dMenu
     {
         Sound.Menu(show);
         end.SetActiveRecursively(true);
-        yield return new WaitForSeconds(PlayAnim(endAnim, (int)1, (!show) ? -1 : 1));
+        yield return new WaitForSeconds(PlayAnim(endAnim, 1, (!show) ? -1 : 1));
 		// Hiding either end screen hides both, so no stale screen remains for the next level.
 		if (!show) 
 		{
