@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// Fades the help hints in and out on a repeating timer; one instance is reachable through the
@@ -25,34 +23,22 @@ public class HelpAnim : MonoBehaviour
     private void SetChildrenActivity(bool value)
     {
         if (_active == value) return;
-        var enumerator =
-            UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-        while (enumerator.MoveNext())
-        {
-            object obj;
-            if (!((obj = enumerator.Current) is Transform))
-                obj = RuntimeServices.Coerce(obj, typeof (Transform));
-            var transform1 = (Transform) obj;
-            transform1.gameObject.active = value;
-        }
+        foreach (Transform child in transform)
+            child.gameObject.active = value;
         _active = value;
     }
 
     public virtual void Awake()
     {
-        var helpAnim = this;
         // The static helpers SetCanShow and Reset act on whichever instance woke last.
         _this = this;
 
-        helpAnim.SetChildrenActivity(false);
+        SetChildrenActivity(false);
 
-        var i = 0;
-        var fs = materialsToAnim;
         // Materials start fully transparent so the hints never flash at full opacity before the
         // first fade in.
-        for (var j = fs.Length; i < j; i++)
+        foreach (var material in materialsToAnim)
         {
-            var material = fs[i];
             material.color = new Color(material.color.r, material.color.g, material.color.b, 0.0f);
         }
     }
@@ -79,28 +65,26 @@ public class HelpAnim : MonoBehaviour
             // Stops at the shorter of the two arrays; empty slots are skipped. Every entry uses
             // the material in slot 2 as its font material, so materialsToAnim needs at least three
             // entries.
-            if ((bool) (Object) textMeshes[i])
+            if (textMeshes[i])
                 Localization.SetTextMesh(textMeshes[i], materialsToAnim[2], russianText[i]);
         }
     }
 
     public virtual void OnActive()
     {
-        var helpAnim = this;
         _time = 0.0f;
-        helpAnim.SetChildrenActivity(false);
+        SetChildrenActivity(false);
     }
 
     public virtual void Update()
     {
-        var helpAnim = this;
         _time += Time.deltaTime;
         // The cycle is hidden for helpHideTime seconds, then shown for helpShowTime seconds, then
         // the timer restarts at minus helpAfterShowTime, so the first wait after a showing is
         // longer.
         if (_time > CONST.helpHideTime + CONST.helpShowTime)
         {
-            helpAnim.SetChildrenActivity(false);
+            SetChildrenActivity(false);
             _time = -CONST.helpAfterShowTime;
             // After the first full cycle the hidden wait becomes 3 seconds, whatever value it
             // started with.
@@ -108,22 +92,18 @@ public class HelpAnim : MonoBehaviour
         }
         else if (_time > CONST.helpHideTime)
         {
-            helpAnim.SetChildrenActivity(true);
-            var i = 0;
-            var fs = materialsToAnim;
-            for (var j = fs.Length; i < j; i++)
+            SetChildrenActivity(true);
+            foreach (var material in materialsToAnim)
             {
-                var material = fs[i];
                 var color = material.color;
                 // Alpha follows a half sine over the showing period, scaled by 1.3 and capped at
                 // 1, so it holds a plateau of 0.7 in the middle. For example, at a quarter of the
                 // way in, sin is about 0.707, times 1.3 is about 0.92, and times 0.7 gives an
                 // alpha of about 0.64.
-                var num = 0.7f *
+                color.a = 0.7f *
                           Mathf.Min(
                               Mathf.Sin((_time - CONST.helpHideTime) / CONST.helpShowTime *
-                                        3.14159274f) * 1.3f, 1f);
-                color.a = num;
+                                        Mathf.PI) * 1.3f, 1f);
                 material.color = color;
             }
         }

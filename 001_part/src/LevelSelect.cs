@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public partial class LevelSelect : MonoBehaviour
@@ -74,35 +72,22 @@ public partial class LevelSelect : MonoBehaviour
 
         var objectToRemove = new UnityScript.Lang.Array();
 
-        var enumerator =
-            UnityScript.Lang.UnityRuntimeServices.GetEnumerator(locations.transform);
-        while (enumerator.MoveNext())
+        foreach (Transform transform in locations.transform)
         {
-            object obj;
-            if (!((obj = enumerator.Current) is Transform))
-                obj = RuntimeServices.Coerce(obj, typeof (Transform));
-            var transform = (Transform) obj;
             var strArray = transform.name.Split('_');
             // Only children named LOCATION_n are considered. Any whose index is beyond _maxLoc are
             // collected first and destroyed afterwards, so the children are never removed while
             // the loop is still walking over them.
-            if (!(strArray[0] != "LOCATION"))
+            if (strArray[0] == "LOCATION")
             {
-                if (UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]) <= _maxLoc)
+                if (UnityBuiltins.parseInt(strArray[1]) <= _maxLoc)
                     continue;
-                objectToRemove.Add((object) transform);
+                objectToRemove.Add(transform);
             }
         }
 
-        var enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(objectToRemove);
-        while (enumerator2.MoveNext())
-        {
-            object obj2;
-            if (!((obj2 = enumerator2.Current) is Transform))
-                obj2 = RuntimeServices.Coerce(obj2, typeof (Transform));
-            var transform2 = (Transform) obj2;
-            Destroy(transform2.gameObject);
-        }
+        foreach (Transform transform in objectToRemove)
+            Destroy(transform.gameObject);
         _this = this;
         locAnim = locations.animation;
         // Reset, the hide, and the read of the location run only after the extra locations have
@@ -112,11 +97,8 @@ public partial class LevelSelect : MonoBehaviour
         _location = GetLocation();
         if (CONST.IS_DEMO())
         {
-            var i = 0;
-            var fs = locationLock;
-            for (var j = fs.Length; i < j; i++)
+            foreach (var go in locationLock)
             {
-                var go = fs[i];
                 go.transform.localScale = new Vector3(5f, 5f, 6f);
                 go.renderer.material = WebMat;
             }
@@ -183,43 +165,28 @@ public partial class LevelSelect : MonoBehaviour
 
         _this.locationText.text = "LOCATIONS";
 
-        var i = 0;
         if (CONST.IS_DEMO())
         {
-            i = 0;
-            for (; i < PlayerProgressDemolition.LOCATION_COUNT-2; ++i)
+            for (var i = 0; i < PlayerProgressDemolition.LOCATION_COUNT-2; ++i)
             {
                 _this.locationLock[i].active = true;
             }
         }
         else
         {
-            i = 0;
-            for (; i < PlayerProgressDemolition.LOCATION_COUNT-2; ++i)
+            for (var i = 0; i < PlayerProgressDemolition.LOCATION_COUNT-2; ++i)
                 _this.locationLock[i].active = false;
             _this.locationLock[PlayerProgressDemolition.LOCATION_COUNT - 2].active = false;
         }
 
-        var enumerator =
-            UnityScript.Lang.UnityRuntimeServices.GetEnumerator(_this.locations.transform);
-        while (enumerator.MoveNext())
+        foreach (Transform transform in _this.locations.transform)
         {
-            object obj;
-            if (!((obj = enumerator.Current) is Transform))
-                obj = RuntimeServices.Coerce(obj, typeof (Transform));
-            var transform = (Transform) obj;
             var strArray = transform.name.Split('_');
-            if (!(strArray[0] != "LOCATION"))
+            if (strArray[0] == "LOCATION")
             {
-                var num = UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]);
-                var enumerator2 =
-                    UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-                while (enumerator2.MoveNext())
+                var location = UnityBuiltins.parseInt(strArray[1]);
+                foreach (Transform transform2 in transform)
                 {
-                    object obj2;
-                    if (!((obj2 = enumerator2.Current) is Transform))
-                        obj2 = RuntimeServices.Coerce(obj2, typeof (Transform));
-                    var transform2 = (Transform) obj2;
                     TextMesh textMesh = null;
                     var name = transform2.name;
                     if (name == "levels")
@@ -227,12 +194,12 @@ public partial class LevelSelect : MonoBehaviour
                         textMesh = (TextMesh) transform2.GetComponent(typeof (TextMesh));
                         // Each location shows its passed level count and its star count as
                         // two-digit text; for example, 7 is shown as "07".
-                        textMesh.text = PlayerProgressDemolition.GetPassCount(num).ToString("00", null);
+                        textMesh.text = PlayerProgressDemolition.GetPassCount(location).ToString("00", null);
                     }
                     else if (name == "stars")
                     {
                         textMesh = (TextMesh) transform2.GetComponent(typeof (TextMesh));
-                        textMesh.text = PlayerProgressDemolition.GetLocationStarCount(num).ToString("00", null);
+                        textMesh.text = PlayerProgressDemolition.GetLocationStarCount(location).ToString("00", null);
                     }
                 }
             }
@@ -277,16 +244,16 @@ public partial class LevelSelect : MonoBehaviour
 
     public virtual IEnumerator Sliding()
     {
-        var num = new float();
+        float location;
         // The snap follows the direction of the last drag: floor after a rightward drag, ceil
         // after a leftward one, and round when there was no drag.
         if (rightSide > 0)
-            num = Mathf.Clamp(Mathf.Floor(locAnim["select_location"].time), 0.0f, _maxLoc);
+            location = Mathf.Clamp(Mathf.Floor(locAnim["select_location"].time), 0.0f, _maxLoc);
         else if (rightSide < 0)
-            num = Mathf.Clamp(Mathf.Ceil(locAnim["select_location"].time), 0.0f, _maxLoc);
+            location = Mathf.Clamp(Mathf.Ceil(locAnim["select_location"].time), 0.0f, _maxLoc);
         else
-            num = Mathf.Clamp(Mathf.Round(locAnim["select_location"].time), 0.0f, _maxLoc);
-        return Sliding((int) num);
+            location = Mathf.Clamp(Mathf.Round(locAnim["select_location"].time), 0.0f, _maxLoc);
+        return Sliding((int) location);
     }
 
     public virtual IEnumerator Sliding(int newTime)
@@ -326,7 +293,7 @@ public partial class LevelSelect : MonoBehaviour
         }
         else if (symb == "LOCATION")
         {
-            if (UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]) == _location)
+            if (UnityBuiltins.parseInt(strArray[1]) == _location)
             {// tap on current location
                 // Taps on the current location have special cases. The last real location acts as
                 // the like button until the like is given; the indexes at LOCATION_COUNT and at
@@ -347,7 +314,7 @@ public partial class LevelSelect : MonoBehaviour
                 }
                 else
                 {// GO TO GAME
-                    Action<PAI_PluginManager.StatusAdv> ft = delegate(PAI_PluginManager.StatusAdv Status)
+                    Action<PAI_PluginManager.StatusAdv> afterVideo = delegate(PAI_PluginManager.StatusAdv Status)
                     {
                         Debug.Log("Test callback" + Status.ToString());
                         if (Status == PAI_PluginManager.StatusAdv.SUCCESS)
@@ -359,7 +326,7 @@ public partial class LevelSelect : MonoBehaviour
                     // Location 0 opens straight away. Any other location first shows a video ad,
                     // and the levels open only when the ad reports success.
                     if (GetLocation() > 0)
-                        PAI_PluginManager.ShowVideoAdv(ft);
+                        PAI_PluginManager.ShowVideoAdv(afterVideo);
                     else
                         SelectLevel();
                 }
@@ -367,22 +334,22 @@ public partial class LevelSelect : MonoBehaviour
             else
             {
                 // change location
-                if (UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]) <= _maxLoc)
+                if (UnityBuiltins.parseInt(strArray[1]) <= _maxLoc)
                 {
-                    StartCoroutine(Sliding(UnityScript.Lang.UnityBuiltins.parseInt(strArray[1])));
+                    StartCoroutine(Sliding(UnityBuiltins.parseInt(strArray[1])));
                 }
             }
         }
         else if (strArray[0] == "LEVEL")
         {
-            var gameObject = GameObject.Find(str + "/button_locked");
+            var buttonLocked = GameObject.Find(str + "/button_locked");
             // A level with no button_locked child counts as unlocked.
-            if (CONST.UNLOCK_ALL_LEVELS || !(bool) (Object) gameObject)
+            if (CONST.UNLOCK_ALL_LEVELS || !buttonLocked)
             {
                 // The global level index is the location times 20, plus the button number. The
                 // last location is shifted back by 5; for example, location 2 and button 3 give
                 // 43.
-                SetLevel(GetLocation() * 20 + UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]) -
+                SetLevel(GetLocation() * 20 + UnityBuiltins.parseInt(strArray[1]) -
                          (GetLocation() != PlayerProgressDemolition.LOCATION_COUNT - 1 ? 0 : 5));
                 LoadGame();
             }
@@ -390,7 +357,7 @@ public partial class LevelSelect : MonoBehaviour
             {
                 // In the demo, tapping a locked level numbered 20 or above opens the purchase
                 // panel.
-                if (UnityScript.Lang.UnityBuiltins.parseInt(strArray[1]) >= 20)
+                if (UnityBuiltins.parseInt(strArray[1]) >= 20)
                     _web.SetActiveRecursively(true);
             }
         }
@@ -406,10 +373,8 @@ public partial class LevelSelect : MonoBehaviour
     public static void LoadGame()
     {
         _this.gameObject.SetActiveRecursively(true);
-        int i = 0;
-        GameObject[] objs = _this.hideWhenLoding;
-        for (int j = (objs).Length; i < j; ++i)
-            objs[i].SetActiveRecursively(false);
+        foreach (var go in _this.hideWhenLoding)
+            go.SetActiveRecursively(false);
         // The overlay is switched fully on so the loading view stays visible, and the listed
         // objects are hidden before the scene loads.
         Application.LoadLevel("02_game");
@@ -418,7 +383,6 @@ public partial class LevelSelect : MonoBehaviour
 
     public virtual void Update()
     {
-        var levelSelect = this;
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (levels.active)
@@ -427,8 +391,6 @@ public partial class LevelSelect : MonoBehaviour
                 Back();
         }
         var touchCount = Input.touchCount;
-        var i = new int();
-        var touch = new Touch();
         if (touchCount <= 0)
             Reset();
         else
@@ -437,10 +399,9 @@ public partial class LevelSelect : MonoBehaviour
             // starts, only that finger is followed.
             if (_state == LS_TOUCH_STATE.WAIT_FOR_DOWN)
             {
-                i = 0;
-                for (; i < touchCount; ++i)
+                for (var i = 0; i < touchCount; ++i)
                 {
-                    touch = Input.GetTouch(i);
+                    var touch = Input.GetTouch(i);
                     if (touch.phase == TouchPhase.Began && !MobclixDemolitionBanner.RemoveAds(touch.position))
                     {
                         locAnim["select_location"].speed = 0.0f;
@@ -453,10 +414,9 @@ public partial class LevelSelect : MonoBehaviour
             }
             if (_state == LS_TOUCH_STATE.WAIT_FOR_UP)
             {
-                i = 0;
-                for (; i < touchCount; ++i)
+                for (var i = 0; i < touchCount; ++i)
                 {
-                    touch = Input.GetTouch(i);
+                    var touch = Input.GetTouch(i);
                     if (touch.fingerId == _fingerID)
                         if (touch.phase == TouchPhase.Moved)
                         {
@@ -469,16 +429,15 @@ public partial class LevelSelect : MonoBehaviour
                         }
                         else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                         {
-                            levelSelect.Click(touch.position);
+                            Click(touch.position);
                         }
                 }
             }
             if (_state == LS_TOUCH_STATE.SLIDE)
             {
-                i = 0;
-                for (; i < touchCount; ++i)
+                for (var i = 0; i < touchCount; ++i)
                 {
-                    touch = Input.GetTouch(i);
+                    var touch = Input.GetTouch(i);
                     if (touch.fingerId == _fingerID)
                         if (touch.phase == TouchPhase.Moved)
                         {

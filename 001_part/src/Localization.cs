@@ -36,11 +36,9 @@ public class Localization : MonoBehaviour
             current = LOCALIZATION.RUSSIAN;
         else if (deviceLanguage == "by")
             current = LOCALIZATION.RUSSIAN;
-        var i = 0;
-        var fs = materials;
-        for (var j = fs.Length; i < j; i++)
+        foreach (var m in materials)
         {
-            fs[i].material.mainTexture = !IsRussian() ? fs[i].engTexture : fs[i].rusTexture;
+            m.material.mainTexture = !IsRussian() ? m.engTexture : m.rusTexture;
         }
     }
 
