@@ -108,7 +108,6 @@ public class LevelBase : MonoBehaviour{
 		UnityScript.Lang.Array animObjData	=	new UnityScript.Lang.Array();
 		FILE_MODE mode	=	FILE_MODE.DEFAULT	;
 		string	str;
-		FILE_MODE	currentMode;
 		int i=0;
 		for (i = 0; i < strings.Length; i++) {
 			// Drops the trailing label, for example "1 2 3 // beam_00" becomes "1 2 3".
@@ -165,25 +164,24 @@ public class LevelBase : MonoBehaviour{
 				mode=FILE_MODE.ANIM;
 			}
 			else {
-				currentMode	=	mode;
-				if(currentMode == FILE_MODE.PARAMETERS){
+				if(mode == FILE_MODE.PARAMETERS){
 					// Singletons. A later line in the same section replaces the earlier one.
 					parameters	=	new LevelParameter(strings[i]);
-				}else if(currentMode == FILE_MODE.CAMERA){
+				}else if(mode == FILE_MODE.CAMERA){
 					cameraStartPosition	=	new CameraStartPosition(strings[i]);
-				}else if(currentMode == FILE_MODE.BEAMS){
+				}else if(mode == FILE_MODE.BEAMS){
 					beamsData.Add (new BeamParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.ZONES){
+				}else if(mode == FILE_MODE.ZONES){
 					zonesData.Add (new ZoneParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.TRIANGLES){
+				}else if(mode == FILE_MODE.TRIANGLES){
 					trianglesData.Add (new TriangleParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.PILES){
+				}else if(mode == FILE_MODE.PILES){
 					pilesData.Add (new PileParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.HINTS){
+				}else if(mode == FILE_MODE.HINTS){
 					hintCloudData.Add (new HintCloudParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.DECOR){
+				}else if(mode == FILE_MODE.DECOR){
 					decorData.Add (new DecorParameter(strings[i]));
-				}else if(currentMode == FILE_MODE.ANIM){
+				}else if(mode == FILE_MODE.ANIM){
 					animObjData.Add (new AnimObjectParameter(strings[i]));
 				}
 			}
@@ -231,8 +229,8 @@ public class LevelBase : MonoBehaviour{
 		UnityScript.Lang.Array	animObjects	=	new UnityScript.Lang.Array();
 		// Anim objects are built before zones because each zone receives the full animObjects
 		// list.
-		foreach (AnimObjectParameter stonesParam in animObjectParameters) {
-			animObjects.Add (CreateAnimObject(stonesParam));
+		foreach (AnimObjectParameter animObjectParam in animObjectParameters) {
+			animObjects.Add (CreateAnimObject(animObjectParam));
 		}
 		UnityScript.Lang.Array	zones	=	new UnityScript.Lang.Array();
 		// Zones are kept in file order, so a decor zone_id can index into this list.

@@ -147,8 +147,7 @@ public class LevelParameter{
 		heightGold	=	UnityBuiltins.parseFloat(values[1]);
 		bombs=	new int[4];
 		for(int i=0;i<values.Length-2;i++){
-			int bCount=UnityBuiltins.parseInt(values[2+i]);
-			bombs[i]	=	bCount;
+			bombs[i]	=	UnityBuiltins.parseInt(values[2+i]);
 		}
 	}
 	public override string ToString(){
