@@ -149,13 +149,13 @@ public class GameTests
         Assert.Equal("InApp Purchase failed", Play.Text("NOTICE_TEXT"));
         Assert.True(Play.Shown("BUTTON_BOOM") && !Play.Shown("PURCHASE_BOMB_3"));
         Assert.True(Standing("beam_00"));
-        Assert.False(ProgressTests.Unlocked((int)ProfileAchievements.Prediller));
+        Assert.False(ProgressTests.Unlocked((int)ProfileAchievements.SuperBomb));
 
         GoogleIAB.paysInTest = true;
         Play.Run("tap AERO_BOMB", "tap PURCHASE_BOMB_3", "wait 5");
         Assert.Equal(2, PlayerProgressDemolition.GetAerobombCount());
         Assert.False(Standing("beam_00"));
-        Assert.True(ProgressTests.Unlocked((int)ProfileAchievements.Prediller));
+        Assert.True(ProgressTests.Unlocked((int)ProfileAchievements.SuperBomb));
         PlayerProgressDemolition.UseAerobomb(DM3D_ITEM.AEROBOMB_10, result => { });
         PlayerProgressDemolition.UseAerobomb(DM3D_ITEM.AEROBOMB_1, result => { });
         Assert.Equal(11, PlayerProgressDemolition.GetAerobombCount());

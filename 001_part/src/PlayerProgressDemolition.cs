@@ -252,9 +252,9 @@ public partial class PlayerProgressDemolition : PlayerProgress
 	/// <summary>
 	/// A fresh login re-sends every achievement the stored progress already earns.
 	/// </summary>
-	protected override void UserLogin(string OFName)
+	protected override void UserLogin(string name)
 	{
-		MainMenu.SetPlayerName(OFName);
+		MainMenu.SetPlayerName(name);
 		UnlockAllAchievementFromProgress();
 	}
 	
@@ -413,7 +413,7 @@ public partial class PlayerProgressDemolition : PlayerProgress
         AchievementShow.Show(0, result ? (Localization.IsRussian() ? "Покупка прошла успешно" : "InApp Purchase done") : (Localization.IsRussian() ? "Ошибка покупки" : "InApp Purchase failed"));
         if (result)
         {
-			UnlockAchievement((int)ProfileAchievements.Prediller);
+			UnlockAchievement((int)ProfileAchievements.SuperBomb);
             switch (_item)
             {
                 case DM3D_ITEM.CareTaker: PlayerPrefs.SetInt("am_d3d__bl_CampProg", PlayerPrefs.GetInt("am_d3d__bl_CampProg", 0) + 2); break;

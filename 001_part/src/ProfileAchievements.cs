@@ -11,5 +11,5 @@ public enum ProfileAchievements
 	WhoTheDaddy = 31,
 	Twitter = 32,
 	Facebook = 33,
-	Prediller = 34
+	SuperBomb = 34
 }
