@@ -220,7 +220,7 @@ public class GameMenu : Base3dMenu
         
         if (_isCurrentOrientationHorisontal)
             {
-                SetLayerRecursively(box_hor, 9);
+                SetLayerRecursively(box_hor, (int)BUTTON_LAYER.BOMB);
                 SetLayerRecursively(box_ver, 31);
                 SetLayerRecursively(boxUp_hor, 8);
                 SetLayerRecursively(boxUp_ver, 31);
@@ -230,7 +230,7 @@ public class GameMenu : Base3dMenu
             }else
             {
                 SetLayerRecursively(box_hor, 31);
-                SetLayerRecursively(box_ver, 9);
+                SetLayerRecursively(box_ver, (int)BUTTON_LAYER.BOMB);
                 SetLayerRecursively(boxUp_hor, 31);
                 SetLayerRecursively(boxUp_ver, 8);
                 SetLayerRecursively(loading[0], 31);
@@ -362,7 +362,7 @@ public class GameMenu : Base3dMenu
                 case 8:
                     StartCoroutine(ClickButton("BUTTON_PAUSE"));
                     break;
-                case 9:
+                case (int)BUTTON_LAYER.BOMB:
                     StartCoroutine(ClickButton("BUTTON_OFF"));
                     break;
                 case 10:
@@ -655,7 +655,7 @@ public class GameMenu : Base3dMenu
                         break;
                 }
                 break;
-            case 9:
+            case (int)BUTTON_LAYER.BOMB:
                 switch (name)
                 {
                     case "BUTTON_ON":
@@ -938,7 +938,7 @@ public class GameMenu : Base3dMenu
                 break;
             case MENU_MODE.SETUP:
                 yield return StartCoroutine(_gameMenu.OpenCloseBox(true));
-                _layer = 9;
+                _layer = (int)BUTTON_LAYER.BOMB;
                 break;
             case MENU_MODE.VIEW:
                 CameraClass.SetTarget(null);

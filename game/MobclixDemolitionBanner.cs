@@ -47,7 +47,7 @@ public class MobclixDemolitionBanner : MonoBehaviour{
 		if (bannerScale > 0 && _visible) {
 			this.guiTexture.pixelInset = new Rect (160 * bannerScale, -25 * bannerScale, 35 * bannerScale, 25 * bannerScale)	;
 		} else {
-			this.guiTexture.pixelInset = new Rect ((0), (0), (0), (0));
+			this.guiTexture.pixelInset = new Rect (0, 0, 0, 0);
 		}
 	}
 	public static void  ShowBanner (){
